@@ -309,5 +309,17 @@ namespace SRVLib
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
         [DispId(68)]
         public virtual extern int PutDataNet(int channel, double time, int size, int pData);
+
+        /// <summary>
+        /// The _DSRVEvents_Event events; the runtime hands each add and remove to
+        /// _DSRVEvents_EventProvider.
+        /// </summary>
+        public virtual extern event _DSRVEvents_ModifyEventHandler Modify;
+
+        public virtual extern event _DSRVEvents_FileModeEventHandler FileMode;
+
+        public virtual extern event _DSRVEvents_StartFileEventHandler StartFile;
+
+        public virtual extern event _DSRVEvents_SetTimeEventHandler SetTime;
     }
 }

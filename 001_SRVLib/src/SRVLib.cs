@@ -401,6 +401,35 @@ namespace SRVLib
     }
 
     /// <summary>
+    /// Coclass interface: new SRV() creates SRVClass, which holds the _DSRV methods and the
+    /// _DSRVEvents_Event events.
+    /// </summary>
+    [ComImport()]
+    [Guid("529AF474-3C0A-4E7F-BB67-01B644C368C7")]
+    [CoClass(typeof(SRVClass))]
+    public interface SRV : _DSRV, _DSRVEvents_Event
+    {
+    }
+
+    /// <summary>
+    /// The _DSRVEvents methods as .NET events; the runtime adds and removes handlers through
+    /// _DSRVEvents_EventProvider, which advises one sink helper per handler.
+    /// </summary>
+    [ComEventInterface(typeof(_DSRVEvents), typeof(_DSRVEvents_EventProvider))]
+    [ComVisible(false)]
+    [TypeLibType(((short)(16)))]
+    public interface _DSRVEvents_Event
+    {
+        event _DSRVEvents_ModifyEventHandler Modify;
+
+        event _DSRVEvents_FileModeEventHandler FileMode;
+
+        event _DSRVEvents_StartFileEventHandler StartFile;
+
+        event _DSRVEvents_SetTimeEventHandler SetTime;
+    }
+
+    /// <summary>
     /// Delegates matching the event methods one for one; they are ComVisible(false) because they
     /// are used only on the managed side to subscribe to events.
     /// </summary>
