@@ -130,9 +130,13 @@ public class SRVLibTests
     public void AVirtualChannelReadsBackWhatWasWritten()
     {
         SRV srv = NewServer();
+        _DSRVEvents_Event provider = Provider(srv);
+        var changes = new List<int>();
+        provider.Modify += changes.Add;
         int vch = srv.ConnectVrtCh(1), id = 0;
         string comment = "", unit = "V";
         Assert.Equal(srv.QuanChan() - 1, vch);
+        Assert.Equal(new[] { SRVServer.ChannelTableChanged }, changes);
         Assert.Equal(0, srv.VrtChnInfo(vch, ref comment, ref unit, 100, 10, -10, 0));
         Assert.Equal("Virtual " + vch, comment);
         Assert.Equal(comment, srv.Commentary(vch));
@@ -145,6 +149,7 @@ public class SRVLibTests
         Assert.Equal(written, back);
         Assert.Equal(0, srv.DisconnectVrtCh());
         Assert.Equal(vch, srv.QuanChan());
+        ((IDisposable)provider).Dispose();
     }
 
     [Fact]
@@ -196,6 +201,7 @@ public class SRVLibTests
         provider.FileMode += r => seen.Add("FileMode " + r);
         provider.StartFile += s => seen.Add("StartFile " + s);
         provider.SetTime += t => seen.Add("SetTime " + t);
+        provider.FileMode += r => NewServer();
         srv.TalkAbout(2, 5);
         SRVServer.PlayFile(1, 0.5f);
         ((IDisposable)provider).Dispose();

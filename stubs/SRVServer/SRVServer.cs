@@ -93,7 +93,7 @@ namespace Stubs
         public static void PlayFile(int numFile, params float[] times)
         {
             fileUsed = numFile;
-            foreach (SRVServer server in servers)
+            foreach (SRVServer server in servers.ToList())
             {
                 server.Raise(s => s.FileMode(1));
                 server.Raise(s => s.StartFile(1));
@@ -296,6 +296,7 @@ namespace Stubs
             {
                 virt.Add(new Channel { Comment = "", Unit = "", Freq = 1000, Id = nextId++ });
             }
+            Raise(s => s.Modify(ChannelTableChanged));
             return first;
         }
 
