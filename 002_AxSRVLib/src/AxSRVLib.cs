@@ -241,7 +241,7 @@ namespace AxSRVLib {
         }
         
         /// <summary>
-        /// hwnd goes to the server as an object, which marshals as a VARIANT. Its content is not
+        /// hwnd goes to the server as an object, which _DSRV marshals as IUnknown. Its content is not
         /// checked here.
         /// </summary>
         public virtual int SetSrvWin(object hwnd) {
